@@ -89,13 +89,21 @@ public class ChangeLanguageUI : MonoBehaviour
             {
                 continue;
             }
+
+            Image image = item.GetComponent<Image>();
+            FileInformation file = image == null || image.sprite == null ? null : filelist.Find(f => f.FileName == image.sprite.name);
+            if (file != null)
+            {
+                list1.Add(image);
+                replacePaths.Add(file.FilePath);
+            }
         }
     }
 
     [ContextMenu("替换资源中繁转换")]
     public void ChangeChineseTraditional()
     {
-        changeUI(string.Empty);
+        changeUI("_ft");
 
         Debug.Log("转换成功");
     }

@@ -117,18 +117,19 @@ public class ItweenPlay : MonoBehaviour
                 target.DOScale(scale, time).OnComplete(callBack);
                 break;
             case TweenType.transform:
-                // These tweens move the target toward this component's own local position,
-                // rotation and scale. Only the scale tween carries the callback, so completion
-                // fires once.
-                target.DOLocalMove(transform.localPosition, time);
-                target.DORotate(transform.localRotation.eulerAngles, time);
-                target.DOScale(transform.localScale, time).OnComplete(callBack);
+                // These tweens move the target toward transfrom's local position, rotation and
+                // scale. Only the scale tween carries the callback, so completion fires once.
+                target.DOLocalMove(transfrom.localPosition, time);
+                target.DORotate(transfrom.localRotation.eulerAngles, time);
+                target.DOScale(transfrom.localScale, time).OnComplete(callBack);
                 break;
-            // Image is checked before Text. If the target has neither, no tween starts and
-            // callBack never runs.
+            // The first component found in the order Image, RawImage, Text is tinted. If the
+            // target has none of these, no tween starts and callBack never runs.
             case TweenType.color:
                 if (target.GetComponent<UnityEngine.UI.Image>() != null)
                     target.GetComponent<UnityEngine.UI.Image>().DOColor(color, time).OnComplete(callBack);
+                else if (target.GetComponent<UnityEngine.UI.RawImage>() != null)
+                    target.GetComponent<UnityEngine.UI.RawImage>().DOColor(color, time).OnComplete(callBack);
                 else if (target.GetComponent<UnityEngine.UI.Text>() != null)
                     target.GetComponent<UnityEngine.UI.Text>().DOColor(color, time).OnComplete(callBack);
                 break;

@@ -1,0 +1,125 @@
+// Stand-in for DOTween: linear tweens, advanced each frame by one hidden driver object.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace DG.Tweening
+{
+    public delegate void TweenCallback();
+
+    /// <summary>
+    /// A tween from its start value, read when it was made, to its end value.
+    /// </summary>
+    public class Tween
+    {
+        internal Action<float> apply;
+        internal float duration, elapsed;
+        TweenCallback onComplete;
+
+        public Tween OnComplete(TweenCallback action)
+        {
+            onComplete = action;
+            return this;
+        }
+
+        /// <summary>
+        /// Moves on by one frame; true when the end value is reached.
+        /// </summary>
+        internal bool Advance()
+        {
+            elapsed += Time.deltaTime;
+            float progress = duration <= 0 ? 1 : Math.Min(1, (float)Math.Round(elapsed / duration, 4));
+            apply(progress);
+            if (progress >= 1)
+            {
+                DOTween.tweens.Remove(this);
+                onComplete?.Invoke();
+            }
+            return progress >= 1;
+        }
+    }
+
+    public static class DOTween
+    {
+        internal static List<Tween> tweens = new List<Tween>();
+
+        /// <summary>
+        /// Drops every running tween without completing it.
+        /// </summary>
+        public static void KillAll()
+        {
+            tweens.Clear();
+        }
+
+        internal static Tween Add(Action<float> apply, float duration)
+        {
+            if (GameObject.Find("[DOTween]") == null)
+            {
+                tweens.Clear();
+                new GameObject("[DOTween]").AddComponent<DOTweenComponent>();
+            }
+            Tween tween = new Tween { apply = apply, duration = duration };
+            tweens.Add(tween);
+            return tween;
+        }
+    }
+
+    /// <summary>
+    /// The hidden driver that advances the tweens.
+    /// </summary>
+    public class DOTweenComponent : MonoBehaviour
+    {
+        void Update()
+        {
+            foreach (Tween tween in DOTween.tweens.ToList())
+            {
+                if (DOTween.tweens.Contains(tween))
+                {
+                    tween.Advance();
+                }
+            }
+        }
+    }
+
+    public static class ShortcutExtensions
+    {
+        public static Tween DOLocalMove(this Transform target, Vector3 endValue, float duration)
+        {
+            Vector3 start = target.localPosition;
+            return DOTween.Add(t => target.localPosition = Vector3.Lerp(start, endValue, t), duration);
+        }
+
+        /// <summary>
+        /// Turns the Euler angles linearly; the stand-in has local space only.
+        /// </summary>
+        public static Tween DORotate(this Transform target, Vector3 endValue, float duration)
+        {
+            Vector3 start = target.localRotation.eulerAngles;
+            return DOTween.Add(t =>
+            {
+                Vector3 euler = Vector3.Lerp(start, endValue, t);
+                target.localRotation = Quaternion.Euler(euler.x, euler.y, euler.z);
+            }, duration);
+        }
+
+        public static Tween DOScale(this Transform target, Vector3 endValue, float duration)
+        {
+            Vector3 start = target.localScale;
+            return DOTween.Add(t => target.localScale = Vector3.Lerp(start, endValue, t), duration);
+        }
+
+        public static Tween DOColor(this Graphic target, Color endValue, float duration)
+        {
+            Color start = target.color;
+            return DOTween.Add(t => target.color = Color.Lerp(start, endValue, t), duration);
+        }
+
+        public static Tween DOFade(this Graphic target, float endValue, float duration)
+        {
+            Color start = target.color;
+            return target.DOColor(new Color(start.r, start.g, start.b, endValue), duration);
+        }
+    }
+}
