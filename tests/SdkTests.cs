@@ -103,7 +103,7 @@ public class SdkTests : GameTest
     }
 
     [Fact]
-    public void PurchaseEndShowsItsDialogOrMarksPaid()
+    public void PurchaseAndRestoreResultsShowTheirDialogOrMarkPaid()
     {
         Send("Title", "OnTapStart");
         Send("SdkManager", "OnPurchaseEndCallback", "1");
@@ -113,20 +113,15 @@ public class SdkTests : GameTest
 
         Send("SdkManager", "OnPurchaseEndCallback", "2");
         Assert.Null(scene.SystemUi.DialogText);
+        Send("SdkManager", "OnRestoreEndCallback", "11");
+        Assert.Equal("RestoreFail", scene.SystemUi.DialogText);
         Assert.False(Paid);
 
         Send("SdkManager", "OnPurchaseEndCallback", "0");
         Assert.True(Paid);
         Assert.False(PayPanel.activeSelf);
-    }
-
-    [Fact]
-    public void RestoreEndShowsItsDialogOrMarksPaid()
-    {
-        Send("SdkManager", "OnRestoreEndCallback", "11");
-        Assert.Equal("RestoreFail", scene.SystemUi.DialogText);
-        Assert.False(Paid);
-
+        PlayerPrefs.SetInt("InheritanceCode", 0);
+        PayPanel.SetActive(true);
         Send("SdkManager", "OnRestoreEndCallback", "0");
         Assert.True(Paid);
         Assert.False(PayPanel.activeSelf);

@@ -151,17 +151,14 @@ namespace UnityEngine
         }
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
     public class SerializeField : Attribute
     {
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
     public class HideInInspector : Attribute
     {
     }
 
-    [AttributeUsage(AttributeTargets.Method)]
     public class ContextMenu : Attribute
     {
         public ContextMenu(string itemName)
@@ -169,7 +166,6 @@ namespace UnityEngine
         }
     }
 
-    [AttributeUsage(AttributeTargets.Class)]
     public class AddComponentMenu : Attribute
     {
         public AddComponentMenu(string menuName)
