@@ -46,13 +46,11 @@ public class Scene
         scene.SystemUi = systemUi.AddComponent<SystemUi>();
         scene.SystemUi.Loading = scene.Make("Loading", systemUi.transform, false);
 
-        GameObject mainGame = scene.Make("MainGame", null, false);
-        GameObject config = scene.Make("Config", null, false);
         GameObject title = scene.Make("Title");
-        mainGame.AddComponent<UtageUguiMainGame>();
-        config.AddComponent<UtageUguiConfig>().title = scene.Title = title.AddComponent<UtageUguiTitle>();
-        scene.Title.mainGame = mainGame.GetComponent<UtageUguiMainGame>();
-        scene.Title.config = config.GetComponent<UtageUguiConfig>();
+        scene.Title = title.AddComponent<UtageUguiTitle>();
+        scene.Title.mainGame = scene.Make("MainGame", null, false).AddComponent<UtageUguiMainGame>();
+        scene.Title.config = scene.Make("Config", null, false).AddComponent<UtageUguiConfig>();
+        scene.Title.config.title = scene.Title;
         scene.Title.load = scene.Make("SaveLoad", null, false).AddComponent<UtageUguiSaveLoad>();
         scene.Title.gallery = scene.Make("Gallery", null, false).AddComponent<UtageUguiGallery>();
         scene.Title.download = scene.Make("LoadWait", null, false).AddComponent<UtageUguiLoadWait>();
