@@ -25,9 +25,9 @@ namespace DG.Tweening
         }
 
         /// <summary>
-        /// Moves on by one frame; true when the end value is reached.
+        /// Moves on by one frame; on reaching the end value the tween is removed and its callback runs.
         /// </summary>
-        internal bool Advance()
+        internal void Advance()
         {
             elapsed += Time.deltaTime;
             float progress = duration <= 0 ? 1 : Math.Min(1, (float)Math.Round(elapsed / duration, 4));
@@ -37,7 +37,6 @@ namespace DG.Tweening
                 DOTween.tweens.Remove(this);
                 onComplete?.Invoke();
             }
-            return progress >= 1;
         }
     }
 
