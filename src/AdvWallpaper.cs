@@ -39,7 +39,13 @@ public class AdvWallpaper : MonoBehaviour
 
 
         texture = Engine.DataManager.SettingDataManager.TextureSetting.FindData(fileName);
-        if (texture == null) return;
+        if (texture == null)
+        {
+            // Nothing to show: the scenario and the menu button are released at once.
+            _command.IsWait = false;
+            Engine.UiManager.ShowMenuButton();
+            return;
+        }
         StartCoroutine(LoadTexture(fileName));
     }
     /// <summary>
@@ -78,7 +84,7 @@ public class AdvWallpaper : MonoBehaviour
     {
         filter.gameObject.SetActive(false);
         _command.IsWait = false;
-        texture.Graphic.Main.File.Use(img);
+        texture.Graphic.Main.File.Unuse(img);
         Engine.UiManager.ShowMenuButton();
     }
 
@@ -101,7 +107,7 @@ public class AdvWallpaper : MonoBehaviour
         }
 
         var sprite = File.Texture;
-        byte[] bytes = sprite.EncodeToJPG();
+        byte[] bytes = sprite.EncodeToPNG();
         var thisRoute = destination + string.Format("/{0}.png", fileName);
 
         FileStream fs = System.IO.File.Open(thisRoute, FileMode.Create);

@@ -85,9 +85,10 @@ public class ItweenPlay : MonoBehaviour
         // element that was never played keeps its current state.
         if (disAbleReset && init)
         {
-            // Stops every running DOTween tween in the game, not only the ones started here, so no
-            // pending OnComplete can fire after the instant restore below.
-            DOTween.KillAll();
+            // Stops the running tweens of this target and its graphic, so no pending OnComplete
+            // can fire after the instant restore below.
+            DOTween.Kill(target);
+            DOTween.Kill(target.GetComponent<UnityEngine.UI.Graphic>());
             ResetTween(true);
 
         }
@@ -120,7 +121,7 @@ public class ItweenPlay : MonoBehaviour
                 // These tweens move the target toward transfrom's local position, rotation and
                 // scale. Only the scale tween carries the callback, so completion fires once.
                 target.DOLocalMove(transfrom.localPosition, time);
-                target.DORotate(transfrom.localRotation.eulerAngles, time);
+                target.DOLocalRotate(transfrom.localRotation.eulerAngles, time);
                 target.DOScale(transfrom.localScale, time).OnComplete(callBack);
                 break;
             // The first component found in the order Image, RawImage, Text is tinted. If the
@@ -211,7 +212,7 @@ public class ItweenPlay : MonoBehaviour
                 }
                 else
                 {
-                    target.DORotate(originalRotation.eulerAngles, time);
+                    target.DOLocalRotate(originalRotation.eulerAngles, time);
                 }
                 break;
             case TweenType.scale:
@@ -233,7 +234,7 @@ public class ItweenPlay : MonoBehaviour
                 else
                 {
                     target.DOLocalMove(originalPosition, time);
-                    target.DORotate(originalRotation.eulerAngles, time);
+                    target.DOLocalRotate(originalRotation.eulerAngles, time);
                     target.DOScale(originalscale, time);
                 }
                 break;

@@ -168,7 +168,7 @@ public class SdkManager : MonoBehaviour
                 onGetLogoState("0");
             }
         }
-
+        www.Dispose();
     }
 
        public void onJavaResult(string code)

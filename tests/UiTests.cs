@@ -156,16 +156,19 @@ public class UiTests : GameTest
     }
 
     [Fact]
-    public void DisableRestoresOnlyAfterPlay()
+    public void DisableRestoresOnlyAfterPlayAndLeavesOtherTweens()
     {
         ItweenPlay played = Tween(ItweenPlay.TweenType.scale);
         played.scale = new Vector3(2, 2, 2);
         played.PlayItween();
+        ItweenPlay other = Tween(ItweenPlay.TweenType.apha);
+        other.PlayItween();
         PlayerLoop.Run(0.5f);
         played.gameObject.SetActive(false);
         Assert.Equal(1, played.transform.localScale.x, 3);
         PlayerLoop.Run(1);
         Assert.Equal(1, played.transform.localScale.x, 3);
+        Assert.Equal(0, other.GetComponent<Image>().color.a, 3);
 
         ItweenPlay idle = Tween(ItweenPlay.TweenType.scale);
         idle.transform.localScale = new Vector3(4, 4, 4);

@@ -66,10 +66,12 @@ public class WallpaperTests : GameTest
     }
 
     [Fact]
-    public void UnknownLabelLoadsAndUnlocksNothing()
+    public void UnknownLabelLoadsAndUnlocksNothingAndResumes()
     {
         AdvCommandSendMessageByName command = Show("nosuch");
 
+        Assert.False(command.IsWait);
+        Assert.True(scene.Engine.UiManager.IsShowMenuButton);
         Assert.Null(scene.Wallpaper.img.texture);
         Assert.Empty(command.LoadGraphics);
         Assert.False(scene.Engine.SystemSaveData.GalleryData.CheckWallpaperLabels("nosuch"));

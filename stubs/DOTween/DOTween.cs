@@ -15,6 +15,7 @@ namespace DG.Tweening
     public class Tween
     {
         internal Action<float> apply;
+        internal object target;
         internal float duration, elapsed;
         TweenCallback onComplete;
 
@@ -45,21 +46,21 @@ namespace DG.Tweening
         internal static List<Tween> tweens = new List<Tween>();
 
         /// <summary>
-        /// Drops every running tween without completing it.
+        /// Drops the running tweens of target without completing them.
         /// </summary>
-        public static void KillAll()
+        public static void Kill(object target)
         {
-            tweens.Clear();
+            tweens.RemoveAll(tween => tween.target == target);
         }
 
-        internal static Tween Add(Action<float> apply, float duration)
+        internal static Tween Add(object target, Action<float> apply, float duration)
         {
             if (GameObject.Find("[DOTween]") == null)
             {
                 tweens.Clear();
                 new GameObject("[DOTween]").AddComponent<DOTweenComponent>();
             }
-            Tween tween = new Tween { apply = apply, duration = duration };
+            Tween tween = new Tween { target = target, apply = apply, duration = duration };
             tweens.Add(tween);
             return tween;
         }
@@ -87,32 +88,40 @@ namespace DG.Tweening
         public static Tween DOLocalMove(this Transform target, Vector3 endValue, float duration)
         {
             Vector3 start = target.localPosition;
-            return DOTween.Add(t => target.localPosition = Vector3.Lerp(start, endValue, t), duration);
+            return DOTween.Add(target, t => target.localPosition = Vector3.Lerp(start, endValue, t), duration);
         }
 
         /// <summary>
-        /// Turns the Euler angles linearly; the stand-in has local space only.
+        /// Turns the local Euler angles linearly.
         /// </summary>
-        public static Tween DORotate(this Transform target, Vector3 endValue, float duration)
+        public static Tween DOLocalRotate(this Transform target, Vector3 endValue, float duration)
         {
             Vector3 start = target.localRotation.eulerAngles;
-            return DOTween.Add(t =>
+            return DOTween.Add(target, t =>
             {
                 Vector3 euler = Vector3.Lerp(start, endValue, t);
                 target.localRotation = Quaternion.Euler(euler.x, euler.y, euler.z);
             }, duration);
         }
 
+        /// <summary>
+        /// The stand-in has local space only, so this turns as DOLocalRotate does.
+        /// </summary>
+        public static Tween DORotate(this Transform target, Vector3 endValue, float duration)
+        {
+            return target.DOLocalRotate(endValue, duration);
+        }
+
         public static Tween DOScale(this Transform target, Vector3 endValue, float duration)
         {
             Vector3 start = target.localScale;
-            return DOTween.Add(t => target.localScale = Vector3.Lerp(start, endValue, t), duration);
+            return DOTween.Add(target, t => target.localScale = Vector3.Lerp(start, endValue, t), duration);
         }
 
         public static Tween DOColor(this Graphic target, Color endValue, float duration)
         {
             Color start = target.color;
-            return DOTween.Add(t => target.color = Color.Lerp(start, endValue, t), duration);
+            return DOTween.Add(target, t => target.color = Color.Lerp(start, endValue, t), duration);
         }
 
         public static Tween DOFade(this Graphic target, float endValue, float duration)

@@ -15,9 +15,9 @@ namespace UnityEngine
         internal byte[] bytes;
 
         /// <summary>
-        /// The bytes the texture was read from: no encoder is rebuilt.
+        /// The PNG bytes the texture was read from: no encoder is rebuilt.
         /// </summary>
-        public byte[] EncodeToJPG()
+        public byte[] EncodeToPNG()
         {
             return bytes;
         }

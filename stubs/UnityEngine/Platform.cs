@@ -96,7 +96,7 @@ namespace UnityEngine
     /// <summary>
     /// A web request that fetches in the background.
     /// </summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         Task<string> request;
 
@@ -116,6 +116,14 @@ namespace UnityEngine
         public bool isDone { get { return request.IsCompleted; } }
         public string error { get { return request.IsFaulted ? request.Exception.InnerException.Message : null; } }
         public string text { get { return request.IsCompletedSuccessfully ? request.Result : null; } }
+
+        /// <summary>
+        /// Releases the finished request.
+        /// </summary>
+        public void Dispose()
+        {
+            request.Dispose();
+        }
     }
 
     /// <summary>

@@ -103,6 +103,11 @@ namespace Utage
         {
             Users.Add(user);
         }
+
+        public void Unuse(object user)
+        {
+            Users.Remove(user);
+        }
     }
 
     public static class AssetFileManager
