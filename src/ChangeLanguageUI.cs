@@ -133,10 +133,10 @@ public class ChangeLanguageUI : MonoBehaviour
         {
             // replacePaths is read by the same index as list1, so it needs at least as many
             // entries.
-            Texture2D tex = Resources.Load<Texture2D>(formantPath(replacePaths[i], change));
+            Texture2D tex = Resources.Load<Texture2D>(formatPath(replacePaths[i], change));
             if (tex == null)
             {
-                Debug.LogError("无此资源：" + (formantPath(replacePaths[i], change)));
+                Debug.LogError("无此资源：" + (formatPath(replacePaths[i], change)));
                 continue;
             }
 
@@ -145,15 +145,14 @@ public class ChangeLanguageUI : MonoBehaviour
         }
     }
 
-    private string formantPath(string path, string change)
+    private string formatPath(string path, string change)
     {
-        string str1 = path.Replace("Assets/Utage/Sample/Resources/", string.Empty);
+        string resourcePath = path.Replace("Assets/Utage/Sample/Resources/", string.Empty);
         // Removing "_ft" first gives the same base for either stored version, e.g.
         // "Assets/Utage/Sample/Resources/UI/title_ft.png" with "_ft" gives "UI/title_ft", and with
         // an empty suffix gives "UI/title".
-        string str2 = str1.Split('.')[0].Replace("_ft", string.Empty);
-        string str3 = str2 + change;
-        return str3;
+        string basePath = resourcePath.Split('.')[0].Replace("_ft", string.Empty);
+        return basePath + change;
     }
 
     #endregion
