@@ -95,7 +95,7 @@ public class AdvWallpaper : MonoBehaviour
 
     }
 
-    public void SaveWallpaperImage(AssetFile File,string fileName)
+    public void SaveWallpaperImage(AssetFile file,string fileName)
     {
         //file saving
         string destination = FilePathUtil.Combine(FileIOManagerBase.SdkPersistentDataPath, "Wallpaper");
@@ -106,11 +106,10 @@ public class AdvWallpaper : MonoBehaviour
             Directory.CreateDirectory(destination);
         }
 
-        var sprite = File.Texture;
-        byte[] bytes = sprite.EncodeToPNG();
-        var thisRoute = destination + string.Format("/{0}.png", fileName);
+        byte[] bytes = file.Texture.EncodeToPNG();
+        var filePath = destination + string.Format("/{0}.png", fileName);
 
-        FileStream fs = System.IO.File.Open(thisRoute, FileMode.Create);
+        FileStream fs = File.Open(filePath, FileMode.Create);
         BinaryWriter bw = new BinaryWriter(fs);
         bw.Write(bytes);
         fs.Dispose();
