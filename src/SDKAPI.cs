@@ -134,7 +134,7 @@ public class SdkManager : MonoBehaviour
     {
         GetLogoIng = false;
         Debug.Log("hasVersionLogo:" + state);
-        hasVersionLogo = state == "1" ? true:false;
+        hasVersionLogo = state == "1";
     }
 
     public void GetHasVersionLogo()
