@@ -60,7 +60,6 @@ public class ItweenPlay : MonoBehaviour
         originalscale = target.localScale;
         originalPosition = target.localPosition;
         originalRotation = target.localRotation;
-        originalscale = target.localScale;
 
         if (target.GetComponent<UnityEngine.UI.Image>() != null)
         {
